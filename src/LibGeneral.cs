@@ -1,0 +1,101 @@
+using System.Windows.Forms;
+
+namespace ELVARIO
+{
+	/// <summary>
+	/// Diálogos y mensajes generales.
+	/// </summary>
+	public class LibGeneral
+	{
+		public LibGeneral()
+		{}
+
+
+		public static void dialogoAviso(IWin32Window ventanaPadre,string mensaje, string titulo)
+		{
+		FormAvisoNoSePuede	avisoNoSePuede= new FormAvisoNoSePuede();   
+			avisoNoSePuede.StartPosition= FormStartPosition.CenterParent;
+			avisoNoSePuede.setTextoTitulo(titulo);
+			avisoNoSePuede.setTextoAviso(mensaje);
+			avisoNoSePuede.ShowDialog( ventanaPadre);
+		}
+
+		/// <summary>
+		/// Returns 1 for Yes, 0 for No and 2 for any other result, including closing the window.
+		/// The dialog is disposed before the result is mapped.
+		/// </summary>
+		public static int dialogoMensajeSiNo(IWin32Window ventanaPadre,string mensaje,string titulo,string  strAceptar,string strCancelar)
+		{
+		int	opcion= 2; // Opción por defecto=> 2 cancelar
+	    FormDialogoSiNo	dlgSiNo= new FormDialogoSiNo();
+
+			dlgSiNo.StartPosition= FormStartPosition.CenterParent;
+			dlgSiNo.setTextoTitulo(titulo);
+			dlgSiNo.setTextoAviso( mensaje);
+			dlgSiNo.setStrAceptar(strAceptar);
+			dlgSiNo.setStrCancelar(strCancelar);
+			dlgSiNo.ShowDialog(ventanaPadre);
+
+		DialogResult dlgRes= dlgSiNo.getOpcion();
+			    dlgSiNo.Dispose();
+			switch(dlgRes)
+			{
+				case DialogResult.No: opcion=0; break;
+				case DialogResult.Yes:opcion=1; break;
+			}
+			return(opcion);
+	    
+		}
+		public static int dialogoMensajeSiNo(IWin32Window ventanaPadre,string mensaje,string titulo)
+		{	
+			int resultado = dialogoMensajeSiNo(ventanaPadre,mensaje,titulo,"&Aceptar","&Cancelar");
+			return(resultado);
+		}
+
+		/// <summary>
+		/// Returns 1 for Yes, 0 for No and 2 for Cancel. The Yes button is the default, and the
+		/// text is right-aligned.
+		/// </summary>
+		public static int dialogoMensajeSiNoCancelar(IWin32Window ventanaPadre, string mensaje, string titulo)
+		{
+			int	opcion= 2; // Opción por defecto=> 2 cancelar
+	
+
+			DialogResult dlgRes= MessageBox.Show(ventanaPadre,mensaje,titulo,
+			MessageBoxButtons.YesNoCancel,
+			MessageBoxIcon.Question,
+			MessageBoxDefaultButton.Button1,
+			MessageBoxOptions.RightAlign);
+			switch(dlgRes)
+			{
+				case DialogResult.No: opcion=0;break;
+				case DialogResult.Yes:opcion=1;break;
+				case DialogResult.Cancel:opcion=2;break;
+			}
+			return(opcion);
+	    
+		}
+
+
+
+
+		// MOSTRAR UN MENSAJE O AVISO
+		public static int messageBoxSiNo(IWin32Window ventanaPadre, string mensaje,string titulo)
+		{	int opcion=2;
+			DialogResult resultado=MessageBox.Show(ventanaPadre,mensaje,titulo,
+				MessageBoxButtons.YesNo,
+				MessageBoxIcon.Question,
+				MessageBoxDefaultButton.Button1);
+			switch(resultado)
+			{
+				case DialogResult.No: opcion=0;break;
+				case DialogResult.Yes:opcion=1;break;
+			}
+			return(opcion);
+		}
+
+
+
+
+	}
+}
