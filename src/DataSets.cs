@@ -18,9 +18,26 @@ namespace ELVARIO
 	}
 
 	/// <summary>
+	/// Base de los DataSets tipados.
+	/// </summary>
+	public class DataSetTipado : DataSet
+	{
+		/// <summary>
+		/// Rows are removed one by one: Mono's DataGrid redraws on a deleted row, but not on the
+		/// reset that DataSet.Clear raises.
+		/// </summary>
+		public new void Clear()
+		{
+			foreach (DataTable tabla in Tables)
+				while (tabla.Rows.Count > 0)
+					tabla.Rows.RemoveAt(tabla.Rows.Count - 1);
+		}
+	}
+
+	/// <summary>
 	/// Proyectos de FormProyectos.
 	/// </summary>
-	public class DataSetProyectos : DataSet
+	public class DataSetProyectos : DataSetTipado
 	{
 		public readonly TablaDataSet PROYECTO = new TablaDataSet("PROYECTO",
 			"idProyecto", typeof(int), "referencia", typeof(string), "nombre", typeof(string),
@@ -33,7 +50,7 @@ namespace ELVARIO
 	/// <summary>
 	/// Tareas de un proyecto, con su tiempo consumido, en FormProyectos.
 	/// </summary>
-	public class DataSetTareasProyecto : DataSet
+	public class DataSetTareasProyecto : DataSetTipado
 	{
 		public readonly TablaDataSet TAREA = new TablaDataSet("TAREA",
 			"idTarea", typeof(int), "referencia", typeof(string), "nombre", typeof(string),
@@ -46,7 +63,7 @@ namespace ELVARIO
 	/// <summary>
 	/// Tareas con los datos de su proyecto, en FormTareas.
 	/// </summary>
-	public class DataSetTareas : DataSet
+	public class DataSetTareas : DataSetTipado
 	{
 		public readonly TablaDataSet TAREA = new TablaDataSet("TAREA",
 			"idTarea", typeof(int), "referencia", typeof(string), "nombre", typeof(string),
@@ -62,7 +79,7 @@ namespace ELVARIO
 	/// <summary>
 	/// Registros de tiempo de una tarea, en FormTareas.
 	/// </summary>
-	public class DataSetTiempos : DataSet
+	public class DataSetTiempos : DataSetTipado
 	{
 		public readonly TablaDataSet TIEMPO = new TablaDataSet("TIEMPO",
 			"idTiempo", typeof(int), "fecha", typeof(DateTime), "minutos", typeof(int),
@@ -74,7 +91,7 @@ namespace ELVARIO
 	/// <summary>
 	/// Tiempos registrados en un día, en FormCalendarioActividades.
 	/// </summary>
-	public class DataSetActividades : DataSet
+	public class DataSetActividades : DataSetTipado
 	{
 		public readonly TablaDataSet TIEMPO = new TablaDataSet("TIEMPO",
 			"pIdProyecto", typeof(int), "tIdProyecto", typeof(int), "tIdTarea", typeof(int),
