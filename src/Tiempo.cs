@@ -188,27 +188,90 @@ namespace ELVARIO
         }
 
         public static bool dbObtenerTiempoTarea(string strIdTarea, DateTime fechaTareaDesde, DateTime fechaTareaHasta, ref int minutos)
-        {            
-            // The date range is not used. The method always reports 0 minutes and success.
+        {
+            // DateValue on both sides compares whole days, so both end days are included.
             minutos = 0;
+            string strSQL = "SELECT SUM(minutos) AS minutos FROM TIEMPO WHERE idTarea=? AND DateValue(fecha) BETWEEN DateValue(?) AND DateValue(?)";
+            OleDbConnection  con = new OleDbConnection(Global.STRCONEXIONDB);
+            try
+            {
+                con.Open();
+                OleDbCommand cmd = new OleDbCommand(strSQL, con);
+                cmd.Parameters.AddWithValue("@idTarea", int.Parse(strIdTarea.Trim()));
+                cmd.Parameters.Add("@desde", OleDbType.Date).Value = fechaTareaDesde.Date;
+                cmd.Parameters.Add("@hasta", OleDbType.Date).Value = fechaTareaHasta.Date;
+                OleDbDataReader reader = cmd.ExecuteReader();
+                if (reader.Read() && !reader.IsDBNull(0))
+                    minutos = reader.GetInt32(0);
+                con.Close();
+            }
+            catch(Exception)
+            {
+                MessageBox.Show("ERROR al calcular el tiempo consumido por la tarea "+strIdTarea+" entre las fechas "+LibFechas.strFechaDDMMAAAA(fechaTareaDesde)+" y "+LibFechas.strFechaDDMMAAAA(fechaTareaHasta));
+                return false;
+            }
             return true;
         }
 
 
         public static bool dbEliminarTiempoTarea(string strIdTarea)
         {
+            OleDbConnection con = new OleDbConnection(Global.STRCONEXIONDB);
+            OleDbCommand cmd = new OleDbCommand("DELETE FROM TIEMPO WHERE idTarea=?",con);
+            try
+            {
+                cmd.Parameters.AddWithValue("@idTarea", int.Parse(strIdTarea.Trim()));
+                con.Open();
+                cmd.ExecuteNonQuery();
+                con.Close();
+            }
+            catch(Exception)
+            {
+                MessageBox.Show("ERROR al eliminar los tiempos de la tarea "+strIdTarea.Trim()+".");
+                return false;
+            }
             return true;
         }
 
         public static bool dbEliminarTiempoTarea(string strIdTarea, DateTime fechaTarea)
         {
+            OleDbConnection con = new OleDbConnection(Global.STRCONEXIONDB);
+            OleDbCommand cmd = new OleDbCommand("DELETE FROM TIEMPO WHERE idTarea=? AND DateValue(fecha)=DateValue(?)",con);
+            try
+            {
+                cmd.Parameters.AddWithValue("@idTarea", int.Parse(strIdTarea.Trim()));
+                cmd.Parameters.Add("@fecha", OleDbType.Date).Value = fechaTarea.Date;
+                con.Open();
+                cmd.ExecuteNonQuery();
+                con.Close();
+            }
+            catch(Exception)
+            {
+                MessageBox.Show("ERROR al eliminar el tiempo de la tarea "+strIdTarea.Trim()+" en la fecha "+LibFechas.strFechaDDMMAAAA(fechaTarea));
+                return false;
+            }
             return true;
         }
 
         public static bool dbExisteTiempoTarea(string strIdTarea, ref bool existe)
-        {            
-            // This always reports that no entry exists, without querying the database.
+        {
             existe = false;
+            OleDbConnection con = new OleDbConnection(Global.STRCONEXIONDB);
+            try
+            {
+                con.Open();
+                OleDbCommand cmd = new OleDbCommand("SELECT COUNT(idTiempo) FROM TIEMPO WHERE idTarea=?",con);
+                cmd.Parameters.AddWithValue("@idTarea", int.Parse(strIdTarea.Trim()));
+                OleDbDataReader reader = cmd.ExecuteReader();
+                if (reader.Read())
+                    existe = reader.GetInt32(0) > 0;
+                con.Close();
+            }
+            catch(Exception)
+            {
+                MessageBox.Show("ERROR al verificar existencia de registros de tiempo para la tarea "+strIdTarea+".");
+                return false;
+            }
             return true;
         }
 
