@@ -359,12 +359,13 @@ namespace ELVARIO
 		}
 
 		/// <summary>
-		/// The question is asked on every close. On a yes, a running stopwatch saves its time
-		/// first, and no notice dialog is shown because the window is going away.
+		/// The question is asked on every close once the terms are accepted; refusing them closes
+		/// without asking. On a yes, a running stopwatch saves its time first, and no notice
+		/// dialog is shown because the window is going away.
 		/// </summary>
 		private void FormMain_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			if (LibGeneral.dialogoMensajeSiNo(this,"¿Finalizar ELVARIO?","Salir")==1)
+			if (!condicionesAceptadas || LibGeneral.dialogoMensajeSiNo(this,"¿Finalizar ELVARIO?","Salir")==1)
 			{
 				if (cronometroActivo)
 					pararCronometro(false);

@@ -55,6 +55,7 @@ namespace ELVARIO.Tests
 					Vistos.Clear();
 					pendientes.Clear();
 					atendidos.Clear();
+					fallo = null;
 					temporizador.Start();
 					NuevaBase();
 					prueba();
@@ -62,12 +63,13 @@ namespace ELVARIO.Tests
 				catch (Exception e) { error = e; }
 				finally
 				{
+					error = fallo ?? error;
 					temporizador.Dispose();
 					foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
 					hecho.Set();
 				}
 			});
-			if (!hecho.Wait(120000)) throw new TimeoutException("La prueba no terminó: un diálogo quedó sin respuesta");
+			if (!hecho.Wait(20000)) throw new TimeoutException("La prueba no terminó: un diálogo quedó sin respuesta");
 			if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
 		}
 
@@ -88,7 +90,7 @@ namespace ELVARIO.Tests
 			Global.nInstanciasFormProyectos = Global.nInstanciasFormTareas = 0;
 			FormProyectos.strBusquedaReferencia = FormProyectos.strBusquedaNombre = "";
 			FormTareas.strBusquedaReferencia = FormTareas.strBusquedaNombre = "";
-			foreach (string campo in new[] { "cronometroActivo", "idTareaCronometrada", "nMinutosTarea", "nMinutosAcumuladoHoyTarea" })
+			foreach (string campo in new[] { "cronometroActivo", "condicionesAceptadas", "idTareaCronometrada", "nMinutosTarea", "nMinutosAcumuladoHoyTarea" })
 			{
 				FieldInfo f = typeof(FormMain).GetField(campo, Todo);
 				f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : 0);
@@ -108,6 +110,7 @@ namespace ELVARIO.Tests
 		public static readonly List<string> Vistos = new List<string>();
 		private static readonly Queue<Action<Form>> pendientes = new Queue<Action<Form>>();
 		private static readonly HashSet<Form> atendidos = new HashSet<Form>();
+		private static Exception fallo;
 
 		private static void Atender(object sender, EventArgs e)
 		{
@@ -115,8 +118,16 @@ namespace ELVARIO.Tests
 				if (f.Modal && f.Visible && atendidos.Add(f))
 				{
 					Vistos.Add(f.Text);
-					if (pendientes.Count > 0) pendientes.Dequeue()(f);
-					else f.Close();
+					try
+					{
+						if (pendientes.Count > 0) pendientes.Dequeue()(f);
+						else f.Close();
+					}
+					catch (Exception ex)
+					{
+						fallo = fallo ?? ex;
+						f.Close();
+					}
 				}
 		}
 
@@ -137,7 +148,8 @@ namespace ELVARIO.Tests
 		/// <summary>Calls a form's own handler or method, as its control or menu would.</summary>
 		public static object Invocar(object o, string metodo, params object[] argumentos)
 		{
-			try { return o.GetType().GetMethod(metodo, Todo).Invoke(o, argumentos); }
+			Type tipo = o as Type ?? o.GetType();
+			try { return tipo.GetMethod(metodo, Todo).Invoke(o is Type ? null : o, argumentos); }
 			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
 		}
 
