@@ -128,6 +128,7 @@ namespace ELVARIO.Tests
 						fallo = fallo ?? ex;
 						f.Close();
 					}
+					finally { atendidos.Remove(f); }
 				}
 		}
 
