@@ -39,6 +39,9 @@ namespace ELVARIO.Tests
 			Assert.Empty(Application.OpenForms);
 			Assert.False(File.Exists(Marca));
 			Assert.Equal(new[] { "Condiciones de uso de ELVARIO" }, Vistos);
+
+			// The exit leaves a quit message that would end the next dialog: a blank one takes it.
+			using (var vacio = new Form()) vacio.ShowDialog();
 		});
 
 		[Fact]
