@@ -112,23 +112,25 @@ namespace ELVARIO.Tests
 		private static readonly HashSet<Form> atendidos = new HashSet<Form>();
 		private static Exception fallo;
 
+		// The answer runs from the dialog's message loop, not from the timer's tick, so that the
+		// timer goes on serving any dialog that the answer opens in turn.
 		private static void Atender(object sender, EventArgs e)
 		{
 			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
 				if (f.Modal && f.Visible && atendidos.Add(f))
 				{
 					Vistos.Add(f.Text);
-					try
+					Action<Form> respuesta = pendientes.Count > 0 ? pendientes.Dequeue() : g => g.Close();
+					f.BeginInvoke((MethodInvoker)(() =>
 					{
-						if (pendientes.Count > 0) pendientes.Dequeue()(f);
-						else f.Close();
-					}
-					catch (Exception ex)
-					{
-						fallo = fallo ?? ex;
-						f.Close();
-					}
-					finally { atendidos.Remove(f); }
+						try { respuesta(f); }
+						catch (Exception ex)
+						{
+							fallo = fallo ?? ex;
+							f.Close();
+						}
+						finally { atendidos.Remove(f); }
+					}));
 				}
 		}
 
