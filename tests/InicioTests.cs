@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using static ELVARIO.Tests.Entorno;
@@ -52,11 +53,14 @@ namespace ELVARIO.Tests
 			File.Delete(Base);
 			Assert.True(Global.erroresConfiguracion(ref mensaje));
 			Assert.Contains("No se encuentra fichero de base de datos", mensaje);
+			Assert.False(Tarea.dbExisteReferenciaTarea("T1"));
+			Assert.False(File.Exists(Base));
+			Assert.Equal(new[] { "" }, Vistos);
 
 			// Without the file, the defaults are loaded and said.
 			Global.PATHCONFIG = Carpeta + "ninguna/";
 			Global.cargarConfiguracion();
-			Assert.Equal(new[] { "Error en carga de configuración" }, Vistos);
+			Assert.Equal("Error en carga de configuración", Vistos.Last());
 			Assert.Equal("C:\\usr\\bin\\elvario\\data\\", Global.PATHDATABASE);
 		});
 
