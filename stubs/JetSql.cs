@@ -79,9 +79,7 @@ namespace System.Data.OleDb
 		public static object Fecha(object valor, bool soloDia)
 		{
 			DateTime fecha;
-			if (valor is DateTime)
-				fecha = (DateTime)valor;
-			else if (valor == null || valor is DBNull || !DateTime.TryParse(Convert.ToString(valor, CultureInfo.InvariantCulture), CultureInfo.CurrentCulture, DateTimeStyles.None, out fecha))
+			if (valor == null || valor is DBNull || !DateTime.TryParse(Convert.ToString(valor, CultureInfo.InvariantCulture), CultureInfo.CurrentCulture, DateTimeStyles.None, out fecha))
 				return DBNull.Value;
 			return (soloDia ? fecha.Date : fecha).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 		}

@@ -193,13 +193,5 @@ namespace ELVARIO.Tests
 			principal.Show();
 			return principal;
 		}
-
-		public static T Hija<T>(FormMain principal, T hija) where T : Form
-		{
-			hija.MdiParent = principal;
-			hija.Show();
-			Application.DoEvents();
-			return hija;
-		}
 	}
 }
