@@ -18,26 +18,9 @@ namespace ELVARIO
 	}
 
 	/// <summary>
-	/// Base de los DataSets tipados.
-	/// </summary>
-	public class DataSetTipado : DataSet
-	{
-		/// <summary>
-		/// Rows are removed one by one: Mono's DataGrid redraws on a deleted row, but not on the
-		/// reset that DataSet.Clear raises.
-		/// </summary>
-		public new void Clear()
-		{
-			foreach (DataTable tabla in Tables)
-				while (tabla.Rows.Count > 0)
-					tabla.Rows.RemoveAt(tabla.Rows.Count - 1);
-		}
-	}
-
-	/// <summary>
 	/// Proyectos de FormProyectos.
 	/// </summary>
-	public class DataSetProyectos : DataSetTipado
+	public class DataSetProyectos : DataSet
 	{
 		public readonly TablaDataSet PROYECTO = new TablaDataSet("PROYECTO",
 			"idProyecto", typeof(int), "referencia", typeof(string), "nombre", typeof(string),
@@ -50,7 +33,7 @@ namespace ELVARIO
 	/// <summary>
 	/// Tareas de un proyecto, con su tiempo consumido, en FormProyectos.
 	/// </summary>
-	public class DataSetTareasProyecto : DataSetTipado
+	public class DataSetTareasProyecto : DataSet
 	{
 		public readonly TablaDataSet TAREA = new TablaDataSet("TAREA",
 			"idTarea", typeof(int), "referencia", typeof(string), "nombre", typeof(string),
@@ -63,7 +46,7 @@ namespace ELVARIO
 	/// <summary>
 	/// Tareas con los datos de su proyecto, en FormTareas.
 	/// </summary>
-	public class DataSetTareas : DataSetTipado
+	public class DataSetTareas : DataSet
 	{
 		public readonly TablaDataSet TAREA = new TablaDataSet("TAREA",
 			"idTarea", typeof(int), "referencia", typeof(string), "nombre", typeof(string),
@@ -79,7 +62,7 @@ namespace ELVARIO
 	/// <summary>
 	/// Registros de tiempo de una tarea, en FormTareas.
 	/// </summary>
-	public class DataSetTiempos : DataSetTipado
+	public class DataSetTiempos : DataSet
 	{
 		public readonly TablaDataSet TIEMPO = new TablaDataSet("TIEMPO",
 			"idTiempo", typeof(int), "fecha", typeof(DateTime), "minutos", typeof(int),
@@ -91,7 +74,7 @@ namespace ELVARIO
 	/// <summary>
 	/// Tiempos registrados en un día, en FormCalendarioActividades.
 	/// </summary>
-	public class DataSetActividades : DataSetTipado
+	public class DataSetActividades : DataSet
 	{
 		public readonly TablaDataSet TIEMPO = new TablaDataSet("TIEMPO",
 			"pIdProyecto", typeof(int), "tIdProyecto", typeof(int), "tIdTarea", typeof(int),

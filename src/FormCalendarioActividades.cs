@@ -330,6 +330,7 @@ namespace ELVARIO
 			this.oleDbDataAdapterActividades.SelectCommand.Parameters.Add("fecha", System.Data.OleDb.OleDbType.VarWChar).Value = strFechaSeleccionada;
 
 			// Volcamos los datos en el dataset
+			LibGeneral.desligarDataGrid(this.dataGridActividades);
 			ds.Clear();
 			try
 			{
@@ -339,6 +340,10 @@ namespace ELVARIO
 			{
 				LogError.escribirLinea("Calendario de actividades: Error obteniendo datos de TIEMPO para DataSet");
 				return 0;
+			}
+			finally
+			{
+				LibGeneral.enlazarDataGrid(this.dataGridActividades, ds, "TIEMPO");
 			}
 			// No ponemos el número de registros en el DataGrid
 			return 1;

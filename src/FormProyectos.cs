@@ -1086,6 +1086,7 @@ namespace ELVARIO
 											" ORDER BY fechaAlta DESC");
 			// Same as for tasks: clearing first keeps the list from accumulating rows when the
 			// filter changes or the list is reloaded.
+			LibGeneral.desligarDataGrid(dataGridProyectos);
 			ds.Clear(); 
 			try
 			{
@@ -1095,6 +1096,10 @@ namespace ELVARIO
 			{
 				LogError.escribirLinea("Error obteniendo datos de PROYECTO para DataSet");
 				return 0;
+			}
+			finally
+			{
+				LibGeneral.enlazarDataGrid(dataGridProyectos, ds, "PROYECTO");
 			}
 
 			return 1;
@@ -1124,6 +1129,7 @@ namespace ELVARIO
 
 			// Fill adds rows to what is already in the table, so the table is cleared first.
 			// Without this, tasks from the previously selected project would remain in the grid.
+			LibGeneral.desligarDataGrid(dataGridTareas);
 			ds.Clear(); 
 			try
 			{
@@ -1137,6 +1143,10 @@ namespace ELVARIO
 			{
 				LogError.escribirLinea("Error obteniendo datos de TAREA de proyecto para DataSet");
 				return 0;
+			}
+			finally
+			{
+				LibGeneral.enlazarDataGrid(dataGridTareas, ds, "TAREA");
 			}
 
 			return 1;

@@ -1211,6 +1211,7 @@ namespace ELVARIO
 
 			// The data set is cleared before Fill, so a failed Fill leaves the grid empty and
 			// returns 0.
+			LibGeneral.desligarDataGrid(dataGridTareas);
 			ds.Clear();
 			try {
                 oleDbDataAdapterTareas.Fill(ds);
@@ -1220,6 +1221,9 @@ namespace ELVARIO
                 LogError.escribirLinea("Error obteniendo datos de TAREA para DataSet");
 
                 return 0;
+			}
+			finally {
+                LibGeneral.enlazarDataGrid(dataGridTareas, ds, "TAREA");
 			}
 			return 1;
 		} //cargarDataSetTareas
@@ -1235,6 +1239,7 @@ namespace ELVARIO
             // the task grid has moved to the wanted row.
             oleDbDataAdapterTiempos.SelectCommand.Parameters[0].Value=tbIdTarea.Text;
 
+            LibGeneral.desligarDataGrid(dataGridTiempos);
             ds.Clear();
             try {
                 oleDbDataAdapterTiempos.Fill(ds);
@@ -1248,6 +1253,9 @@ namespace ELVARIO
                 LogError.escribirLinea("Error obteniendo datos de TIEMPO para DataSet");
 
                 return 0;
+            }
+            finally {
+                LibGeneral.enlazarDataGrid(dataGridTiempos, ds, "TIEMPO");
             }
 
             return 1;

@@ -1,3 +1,4 @@
+using System.Data;
 using System.Windows.Forms;
 
 namespace ELVARIO
@@ -10,6 +11,32 @@ namespace ELVARIO
 		public LibGeneral()
 		{}
 
+
+		/// <summary>
+		/// Unbinds a read-only DataGrid from its table before the table is reloaded: Mono's grid,
+		/// bound while the first row goes into an emptied list, ignores every later change of
+		/// current row. Its rows are unselected first, as Mono's grid keeps the selected row
+		/// numbers and fails on a click when they pass the end of the new list.
+		/// </summary>
+		public static void desligarDataGrid(DataGrid grid)
+		{
+			for(int i = grid.BindingContext[grid.DataSource, grid.DataMember].Count - 1; i >= 0; i--) grid.UnSelect(i);
+			grid.SetDataBinding(null, "");
+		}
+
+		/// <summary>
+		/// Binds a read-only DataGrid again to its reloaded table. New rows are not allowed, so
+		/// that Mono's grid does not edit a row of an empty list when it gets the focus; and the
+		/// controls bound to an empty list are blanked, as on Windows, where Mono leaves them
+		/// showing the last row.
+		/// </summary>
+		public static void enlazarDataGrid(DataGrid grid, DataSet ds, string tabla)
+		{
+			CurrencyManager lista = (CurrencyManager)grid.BindingContext[ds, tabla];
+			((DataView)lista.List).AllowNew = false;
+			grid.SetDataBinding(ds, tabla);
+			if(lista.Count == 0) foreach(Binding b in lista.Bindings) b.Control.Text = "";
+		}
 
 		public static void dialogoAviso(IWin32Window ventanaPadre,string mensaje, string titulo)
 		{

@@ -136,32 +136,6 @@ namespace System.Data.OleDb
 			get => (OleDbCommand)base.SelectCommand;
 			set => base.SelectCommand = value;
 		}
-
-		// Rows go in one by one: Mono's DataGrid redraws on an added row, but not on the reset
-		// that a bulk load raises.
-		protected override int Fill(DataSet dataSet, string srcTable, IDataReader dataReader, int startRecord, int maxRecords)
-		{
-			DataTableMapping tabla = DataTableMappingCollection.GetTableMappingBySchemaAction(TableMappings, srcTable, srcTable, MissingMappingAction);
-			DataTable t = tabla.GetDataTableBySchemaAction(dataSet, MissingSchemaAction);
-			var columnas = new DataColumn[dataReader.FieldCount];
-			for (int i = 0; i < columnas.Length; i++)
-				columnas[i] = tabla.GetColumnMappingBySchemaAction(dataReader.GetName(i), MissingMappingAction)
-					.GetDataColumnBySchemaAction(t, dataReader.GetFieldType(i), MissingSchemaAction);
-			int n = 0;
-			for (; dataReader.Read(); n++)
-			{
-				DataRow fila = t.NewRow();
-				for (int i = 0; i < columnas.Length; i++)
-					if (columnas[i] != null) fila[columnas[i]] = dataReader.GetValue(i);
-				t.Rows.Add(fila);
-				fila.AcceptChanges();
-			}
-			// Mono's grid drops the first row added to an empty list when it has no window yet;
-			// one more row, added and taken away, makes it read the whole list again.
-			if (n > 0 && n == t.Rows.Count)
-				t.Rows.Remove(t.Rows.Add());
-			return n;
-		}
 	}
 
 	public class OleDbDataReader : DbDataReader
