@@ -32,9 +32,17 @@ namespace ELVARIO.Tests
 				Assert.Equal(new[] { " 1h  40m", " 0h  35m" }, actividades.Rows.Cast<System.Data.DataRow>().Select(r => r["strTiempo"]).ToArray());
 				Assert.EndsWith("Tiempo registrado: 2h 15m)", grid.CaptionText);
 
+				// A day with no records, then days with records, each reloading the focused list.
+				DateTime vacio = Ayer.AddDays(-1);
+				Invocar(g, "monthCalendarActividades_DateSelected", null, new DateRangeEventArgs(vacio, vacio));
+				Assert.Empty(actividades.Rows);
+				Assert.EndsWith("Tiempo registrado: 0h 0m)", grid.CaptionText);
 				Invocar(g, "monthCalendarActividades_DateSelected", null, new DateRangeEventArgs(Ayer, Ayer));
 				Assert.Equal("P2", actividades.Rows.Cast<System.Data.DataRow>().Single()["pReferencia"]);
 				Assert.Equal("Registro de tiempos consumidos (" + Ayer.ToString("dd/MM/yyyy") + " - Tiempo registrado: 0h 20m)", grid.CaptionText);
+				Invocar(g, "monthCalendarActividades_DateSelected", null, new DateRangeEventArgs(DateTime.Today, DateTime.Today));
+				grid.CurrentRowIndex = 1;
+				Assert.Equal(1, grid.CurrentRowIndex);
 				Pulsar("buttonAceptar")(g);
 			});
 			Pulsar(principal, "menuItemRegistroDiarioActividades_Click");

@@ -35,11 +35,16 @@ namespace ELVARIO.Tests
 			Assert.Equal(new[] { "P3", "P1" }, Referencias(f));
 			Assert.Equal("P3", Campo<TextBox>(f, "tbReferencia").Text);
 
+			// After a reload in the shown window, the grid still follows the row the user moves to.
 			ComboBox filtro = Campo<ComboBox>(f, "cbFiltro");
 			filtro.SelectedIndex = 0;
 			Assert.Equal(new[] { "P3", "P2", "P1" }, Referencias(f));
+			DataGrid grid = Campo<DataGrid>(f, "dataGridProyectos");
+			grid.CurrentRowIndex = 2;
+			Assert.Equal("P1", Campo<TextBox>(f, "tbReferencia").Text);
 			filtro.SelectedIndex = 2;
 			Assert.Equal(new[] { "P2" }, Referencias(f));
+			Invocar(grid, "ResetSelection"); // as a click does, with the row selected before
 			Assert.Equal("finalizado", Campo<ComboBox>(f, "cbEstado").Text);
 		});
 
@@ -111,6 +116,7 @@ namespace ELVARIO.Tests
 			Pulsar(f, "buttonEliminar_Click");
 			Assert.Equal(0, Numero("SELECT (SELECT COUNT(*) FROM PROYECTO) + (SELECT COUNT(*) FROM TAREA) + (SELECT COUNT(*) FROM TIEMPO)"));
 			Assert.Empty(Referencias(f));
+			Assert.Equal("", Campo<TextBox>(f, "tbReferencia").Text);
 		});
 
 		[Fact]

@@ -24,7 +24,7 @@ namespace ELVARIO.Tests
 		[Fact]
 		public void ListaConSuProyectoYFiltro() => Ejecutar(() =>
 		{
-			ProyectoConTarea("P1", "T1");
+			Tiempo(ProyectoConTarea("P1", "T1"), Hoy, 30);
 			ProyectoConTarea("P2", "T2");
 			Sql("UPDATE TAREA SET estado='finalizada' WHERE referencia='T1'");
 			FormTareas f = Abrir(Principal());
@@ -35,14 +35,22 @@ namespace ELVARIO.Tests
 			Assert.Equal(new[] { "P2", "P1" }, Columna(tareas, "pReferencia"));
 			Assert.Equal("P2", Campo<TextBox>(f, "tbReferencia").Text);
 			Assert.Equal(Numero("SELECT idProyecto FROM PROYECTO WHERE referencia='P2'").ToString(), Campo<Label>(f, "pIdProyecto").Text);
+
+			// After the reload, moving to another row shows its task, its project and its times.
+			Campo<DataGrid>(f, "dataGridTareas").CurrentRowIndex = 1;
+			Assert.Equal(new[] { "T1", "P1" }, new[] { Campo<TextBox>(f, "tbReferenciaTarea").Text, Campo<TextBox>(f, "tbReferencia").Text });
+			Assert.Single(Campo<DataSetTiempos>(f, "dataSetTiempos").TIEMPO.Rows);
 		});
 
 		[Fact]
 		public void ModificarYCancelar() => Ejecutar(() =>
 		{
 			ProyectoConTarea("P1", "T1");
+			ProyectoConTarea("P2", "T2");
 			FormTareas f = Abrir(Principal());
+			DataGrid grid = Campo<DataGrid>(f, "dataGridTareas");
 			TextBox nombre = Campo<TextBox>(f, "tbNombreTarea");
+			grid.CurrentRowIndex = 1;
 
 			Pulsar(f, "buttonEditar_Click");
 			nombre.SelectAll();
@@ -59,7 +67,12 @@ namespace ELVARIO.Tests
 			Campo<TextBox>(f, "tbEstimacionHorasTarea").Text = "7";
 			Pulsar(f, "buttonEditar_Click");
 			Assert.True(nombre.ReadOnly);
-			Assert.Equal(new object[] { "Cambiada", 7L, 1L }, new[] { Sql("SELECT nombre FROM TAREA"), Sql("SELECT estimacionHoras FROM TAREA"), Sql("SELECT idProyecto FROM TAREA") });
+			Assert.Equal(new object[] { "Cambiada", 7L, 1L }, new[] { Sql("SELECT nombre FROM TAREA WHERE idTarea=1"), Sql("SELECT estimacionHoras FROM TAREA WHERE idTarea=1"), Sql("SELECT idProyecto FROM TAREA WHERE idTarea=1") });
+
+			// The reloaded list keeps the saved task, and still follows the rows.
+			Assert.Equal("T1", Campo<TextBox>(f, "tbReferenciaTarea").Text);
+			grid.CurrentRowIndex = 0;
+			Assert.Equal("T2", Campo<TextBox>(f, "tbReferenciaTarea").Text);
 		});
 
 		[Fact]
