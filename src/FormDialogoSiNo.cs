@@ -19,7 +19,7 @@ namespace ELVARIO
 
 		/// <summary>
 		/// Static, so the last answer is shared by every instance and kept after the dialog closes.
-		/// It starts as No.
+		/// Each new dialog starts it as No.
 		/// </summary>
 		public static System.Windows.Forms.DialogResult opcion =
 			System.Windows.Forms.DialogResult.No;
@@ -37,6 +37,7 @@ namespace ELVARIO
 			// Necesario para admitir el Diseñador de Windows Forms.
 			//
 			InitializeComponent();
+			setOpcion(System.Windows.Forms.DialogResult.No);
 			// Establecemos los textos de los botones
 			this.buttonAceptar.Text=strAceptar;
 			this.buttonCancelar.Text=strCancelar;
@@ -163,7 +164,7 @@ namespace ELVARIO
 		private void buttonCancelar_Click(object sender, System.EventArgs e)
 		{
 			// Escape also lands here through CancelButton. Closing from the title bar sets nothing
-			// and leaves the previous answer.
+			// and leaves the No that the dialog starts with.
 			setOpcion(System.Windows.Forms.DialogResult.No);
 			this.Close();
 		}

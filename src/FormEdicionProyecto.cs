@@ -335,7 +335,7 @@ namespace ELVARIO
 			// result of the last check for the caller.
 			if(datosValidados = !erroresFormulario())
 			{
-				string strReferencia, strNombre, strDescripcion, strObservaciones;
+				string strReferencia, strNombre, strDescripcion, strObservaciones, strEstado;
 				DateTime dtpFecha;
                 OleDbConnection oleDbConn;
 				OleDbCommand command;
@@ -344,11 +344,12 @@ namespace ELVARIO
 				strNombre = tbNombre.Text;
 				strDescripcion = tbDescripcion.Text;
 				strObservaciones= tbObservaciones.Text;
+				strEstado = cbEstado.Text;
 				// Only the date part is kept, so the stored time is always midnight.
 				dtpFecha = dtpFechaAlta.Value.Date;
 
-				string sqlCommand = ("INSERT INTO PROYECTO (referencia, nombre, descripcion, observaciones, fechaAlta)"
-						       +" VALUES (?, ?, ?, ?, ?)");
+				string sqlCommand = ("INSERT INTO PROYECTO (referencia, nombre, descripcion, observaciones, fechaAlta, estado)"
+						       +" VALUES (?, ?, ?, ?, ?, ?)");
 
 				oleDbConn = new OleDbConnection(Global.STRCONEXIONDB);
 				command = new OleDbCommand(sqlCommand, oleDbConn);
@@ -359,6 +360,7 @@ namespace ELVARIO
 				// OLE DB binds parameters by position, not name, so the Add order must match the ?
 				// placeholders in the INSERT.
 				command.Parameters.Add("fechaAlta", OleDbType.Date).Value = dtpFecha;
+				command.Parameters.AddWithValue("estado", valorParametro(strEstado));
 
 				try
 				{
@@ -369,13 +371,15 @@ namespace ELVARIO
 					
 					oleDbConn.Close();
 					// cancelado becomes false only after the insert runs without an exception. On
-					// failure the dialog stays open and only the log records the error.
+					// failure the dialog stays open and the user is told.
 					cancelado = false;
 					Close();
 				}
-				catch (System.Exception)
+				catch (System.Exception ex)
 				{
-					LogError.escribirLinea("Error ejecutando \""+ command.CommandText.Trim() + "\"");
+					oleDbConn.Close();
+					LogError.escribirLinea("Error ejecutando \""+ command.CommandText.Trim() + "\": " + ex.Message);
+					LibGeneral.dialogoAviso(this, "No se han podido guardar los datos de este proyecto.", "Error guardando datos");
 				}
 			}
 		}

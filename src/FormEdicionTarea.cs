@@ -391,7 +391,8 @@ namespace ELVARIO
 
 		private void buttonGuardar_Click(object sender, System.EventArgs e)
 		{
-			String referenciaTarea,nombre,descripcion,observaciones,estimacionHorasTarea,fechaAlta,estado,proyectoId;
+			String referenciaTarea,nombre,descripcion,observaciones,estimacionHorasTarea,estado,proyectoId;
+			DateTime fechaAlta;
 			String sentenciaSQL;
 			OleDbConnection conexionBD;
 			OleDbCommand cmdInsertar;
@@ -406,16 +407,15 @@ namespace ELVARIO
 				descripcion=tbDescripcionTarea.Text;
 				observaciones=this.tbObservacionesTarea.Text;
 				estimacionHorasTarea=this.tbEstimacionHorasTarea.Text;
-				// This is the picker's display string in dd/MM/yyyy form, not a DateTime. The
-				// database has to accept that text as a date, e.g. "05/03/2024".
-				fechaAlta=dtpFechaAltaTarea.Text;
+				// The picker's date, passed as a date and not as text, so no locale can misread it.
+				fechaAlta=dtpFechaAltaTarea.Value.Date;
 				estado=cbEstadoTarea.Text;
 				// The project id goes to the command as text, e.g. 12 becomes "12".
 				proyectoId=idProyecto.ToString().Trim();
 
 				sentenciaSQL="INSERT INTO TAREA (referencia, nombre, descripcion, observaciones, "+
-					"estimacionHoras, fechaAlta, idProyecto) "+
-					"VALUES (?,?,?,?,?,?,?)";
+					"estimacionHoras, fechaAlta, estado, idProyecto) "+
+					"VALUES (?,?,?,?,?,?,?,?)";
 
 				// establecer conexión con la BD
 				conexionBD=new OleDbConnection(Global.STRCONEXIONDB);
@@ -423,13 +423,14 @@ namespace ELVARIO
 				cmdInsertar=new OleDbCommand(sentenciaSQL,conexionBD);
 				// OleDb binds parameters by position, not by name. The order of these calls must
 				// match the order of the ? placeholders: referencia, nombre, descripcion,
-				// observaciones, estimacionHoras, fechaAlta, idProyecto.
+				// observaciones, estimacionHoras, fechaAlta, estado, idProyecto.
 				cmdInsertar.Parameters.AddWithValue("@referencia",referenciaTarea);
 				cmdInsertar.Parameters.AddWithValue("@nombre",nombre);
 				cmdInsertar.Parameters.AddWithValue("@descripcion",descripcion);
 				cmdInsertar.Parameters.AddWithValue("@observaciones",observaciones);
 				cmdInsertar.Parameters.AddWithValue("@estimacionHoras",estimacionHorasTarea);
 				cmdInsertar.Parameters.AddWithValue("@fechaAlta",fechaAlta);
+				cmdInsertar.Parameters.AddWithValue("@estado",estado);
 				cmdInsertar.Parameters.AddWithValue("@idProyecto",proyectoId);
 
 				try {
@@ -445,10 +446,12 @@ namespace ELVARIO
 
 					Close();
 				}
-				catch (Exception) { 
+				catch (Exception ex) { 
 					// On failure the dialog stays open with its data, so the user can try again,
 					// and cancelado keeps its previous value.
-					LogError.escribirLinea("Error ejecutando \""+cmdInsertar.CommandText.Trim()+"\"");
+					conexionBD.Close();
+					LogError.escribirLinea("Error ejecutando \""+cmdInsertar.CommandText.Trim()+"\": "+ex.Message);
+					LibGeneral.dialogoAviso(this,"No se han podido guardar los datos de esta tarea.","Error guardando datos");
 				}
 			}// if
 		} /* buttonGuardar_Click() */

@@ -326,8 +326,9 @@ namespace ELVARIO
 					}
 					catch (Exception)
 					{
-						// A read error is only reported. The header and the rows written so far
-						// stay in the file, and the stream is still closed below.
+						// A read error is reported and the connection closed. The header and the
+						// rows written so far stay in the file, and the stream is still closed below.
+						conexion.Close();
 						System.Windows.Forms.MessageBox.Show("ERROR al obtener tareas para volcado CSV");
 					}
 

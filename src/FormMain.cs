@@ -482,7 +482,9 @@ namespace ELVARIO
 						activarCronometro(idTareaCronometrada_tmp,strDetalleTareaCronometrada_tmp);
 
 						// actualización correspondiente a la fecha actual
-						Tiempo.dbActualizarTiempoTarea(idTareaCronometrada.ToString().Trim(),fhor_tmp0,nMinutosPasado);
+						// The minutes since midnight join today's running total, so the next save keeps them.
+						nMinutosAcumuladoHoyTarea+=nMinutosPasado;
+						Tiempo.dbActualizarTiempoTarea(idTareaCronometrada.ToString().Trim(),fhor_tmp0,nMinutosAcumuladoHoyTarea);
 					}
 					catch(Exception)
 					{

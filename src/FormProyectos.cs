@@ -1168,18 +1168,18 @@ namespace ELVARIO
 			//Cálculo de fila inicial para posicionar cursor en grid
 			nProyectos = dataSetProyectos.PROYECTO.Count;
 			// If the reload leaves fewer rows than before (for example after a delete or a filter
-			// change), a row index past the end is reset to the first row.
-			nFilaActualProyecto = (nFila > (nProyectos-1) ? 0 : nFila);
+			// change), a row index past the end, or -1 from an empty grid, is reset to the first row.
+			nFilaActualProyecto = (nFila > (nProyectos-1) || nFila < 0 ? 0 : nFila);
 
 			if(nProyectos > 0) //si hay datos que mostrar
 			{
 				try
 				{
 					dataGridProyectos.CurrentRowIndex = nFilaActualProyecto; //fila inicial
-					// Both row 0 and the previous row are unselected, so only the restored row is
-					// highlighted.
+					// Both row 0 and the previous row, where it still exists, are unselected, so
+					// only the restored row is highlighted.
 					dataGridProyectos.UnSelect(0);
-					dataGridProyectos.UnSelect(nFila);
+					dataGridProyectos.UnSelect(nFilaActualProyecto);
 					dataGridProyectos.Select(nFilaActualProyecto);
 
 					//Carga de Tareas de proyecto actual
@@ -1273,8 +1273,8 @@ namespace ELVARIO
 				cargarDataSetProyectos(dataSetProyectos);
 				cargarDataSetTareasProyecto(dataSetTareasProyecto);
 				// The row index and the stored row are both reset to 0, so the next reload
-				// positions the grid at the first row.
-				dataGridProyectos.CurrentRowIndex=nFilaActualProyecto = 0; //posición a la primera fila
+				// positions the grid at the first row; a list that the filter left empty has none.
+				if(dataSetProyectos.PROYECTO.Count > 0) dataGridProyectos.CurrentRowIndex=nFilaActualProyecto = 0; //posición a la primera fila
 			}
 			dataGridProyectos.Focus();
 			frm.Dispose();
@@ -1309,9 +1309,10 @@ namespace ELVARIO
 			int resOp;
 			if(tbIdProyecto.Text.Trim() != "")
 			{
-				// In edit mode this button is labelled "Cancelar". It only leaves edit mode, and
-				// the edited values stay in the bound row until the list is reloaded.
-				if(modoEdicion) setModoEdicion(false);
+				// In edit mode this button is labelled "Cancelar". It cancels the edit begun by
+				// "Modificar proyecto", so the bound row and its controls get back their values,
+				// and leaves edit mode.
+				if(modoEdicion) { BindingContext[dataSetProyectos, "PROYECTO"].CancelCurrentEdit(); setModoEdicion(false); }
 				else
 				{
 					// A project whose task is currently being timed cannot be deleted. The check
@@ -1485,6 +1486,7 @@ namespace ELVARIO
 				{
 					// Focus moves to the reference field before the fields become writable.
 					tbReferencia.Focus();
+					((DataRowView)BindingContext[dataSetProyectos, "PROYECTO"].Current).BeginEdit();
 					setModoEdicion(! modoEdicion);
 				}
 			}
@@ -1512,7 +1514,7 @@ namespace ELVARIO
 			//Comprobar si error en alguno de los campos
 			if(!Validador.testReferenciaProyecto(ref strError,int.Parse(tbIdProyecto.Text.Trim()),tbReferencia.Text.Trim(),false,true))//referencia del proyecto
 				errorProviderProyecto.SetError(tbReferencia,strError);
-			if(!Validador.testNombre(ref strError,tbNombre.Text.Trim(),true,"tarea"))                   //nombre del proyecto
+			if(!Validador.testNombre(ref strError,tbNombre.Text.Trim(),true,"proyecto"))                //nombre del proyecto
 				errorProviderProyecto.SetError(tbNombre,strError);
 			if(!Validador.testDescripcion(ref strError,tbDescripcion.Text.Trim(),false))                //descripción del proyecto
 				errorProviderProyecto.SetError(tbDescripcion,strError);

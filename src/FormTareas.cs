@@ -1289,18 +1289,18 @@ namespace ELVARIO
             nRegistrosDespues = dataSetTareas.TAREA.Count;
 
             // If the list shrank and the old row no longer exists, selection goes back to the
-            // first row. CurrentRowIndex may be -1 when the grid was empty, so it is clamped
-            // below.
-            nFilaActualTarea = (nFilaAnterior > nRegistrosDespues-1 ? 0 : nFilaAnterior);
+            // first row. CurrentRowIndex may be -1 when the grid was empty, so it goes back to
+            // the first row too.
+            nFilaActualTarea = (nFilaAnterior > nRegistrosDespues-1 || nFilaAnterior < 0 ? 0 : nFilaAnterior);
 
             if (nRegistrosDespues>0) {
                 try {
                     dataGridTareas.CurrentRowIndex = (nFilaActualTarea < 0 ? 0 : nFilaActualTarea);
 
-                    // Row 0 and the old row are unselected so only the restored row stays
-                    // highlighted after the reload.
+                    // Row 0 and the old row, where it still exists, are unselected so only the
+                    // restored row stays highlighted after the reload.
                     dataGridTareas.UnSelect(0);
-                    dataGridTareas.UnSelect(nFilaAnterior);
+                    dataGridTareas.UnSelect(nFilaActualTarea);
 
                     dataGridTareas.Select(nFilaActualTarea);
 
@@ -1541,6 +1541,7 @@ namespace ELVARIO
 				}
 				else {
 					tbReferenciaTarea.Focus();
+					((DataRowView)BindingContext[dataSetTareas, "TAREA"].Current).BeginEdit();
 					setModoEdicion(!modoEdicion);
 				}
 		} //buttonEditar_Click
@@ -1574,6 +1575,9 @@ namespace ELVARIO
 			tbDescripcionTarea.Undo();
 			tbObservacionesTarea.Undo();
 			tbEstimacionHorasTarea.Undo();
+			// The edit begun by "Modificar tarea" is cancelled, so the bound row and every control
+			// bound to it, the date and state too, get back their values.
+			BindingContext[dataSetTareas, "TAREA"].CancelCurrentEdit();
 
 			setNoModificadoFormTarea();
 
@@ -1678,6 +1682,7 @@ namespace ELVARIO
 
                         dataGridTiempos.Focus();
                     }
+                    frmAjuste.Dispose();
                 }
             }
             else

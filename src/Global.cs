@@ -14,8 +14,9 @@ namespace ELVARIO
 	/// </summary>
 	public class Global
 	{
-		public  const string dbUsuario= "dalvaria";
-		public  const string dbClave  = "<db-password>";
+		// The database account is read from the configuration file (DBUSUARIO, DBCLAVE).
+		public  static string dbUsuario= null;
+		public  static string dbClave  = null;
 
 		public  static string FCONFIG="elvario.cfg";
 		public  static string FBASE	 ="elvario.mdb";
@@ -68,6 +69,7 @@ namespace ELVARIO
 				StreamReader fichero=File.OpenText(nombreFichero);
 				while((linea=fichero.ReadLine())!=null)
 					txtContenido= txtContenido+linea+"\n";
+				fichero.Close();
 				return(true);
 			}
 			else
@@ -129,6 +131,11 @@ namespace ELVARIO
 				}
 				else
 					errorConfig=true;
+
+				if(Regex.IsMatch(contConfig, @"DBUSUARIO *= *"".*"" *;"))
+					dbUsuario=Regex.Match(contConfig, @"DBUSUARIO *= *""(.*)"" *;").Result("$1");
+				if(Regex.IsMatch(contConfig, @"DBCLAVE *= *"".*"" *;"))
+					dbClave=Regex.Match(contConfig, @"DBCLAVE *= *""(.*)"" *;").Result("$1");
 			}
 			else 
 				errorConfig=true;// no existe fichero

@@ -45,6 +45,7 @@ namespace ELVARIO
 			avisoNoSePuede.setTextoTitulo(titulo);
 			avisoNoSePuede.setTextoAviso(mensaje);
 			avisoNoSePuede.ShowDialog( ventanaPadre);
+			avisoNoSePuede.Dispose();
 		}
 
 		/// <summary>

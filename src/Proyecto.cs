@@ -58,10 +58,10 @@ namespace ELVARIO
 	    			conex.Close();
 	    			}
 				catch(Exception)
-				{	MessageBox.Show("ERROR al obtener número de proyectos con referencia " + strReferencia.Trim());
-				// A query error is reported as "no duplicate", so callers cannot tell it apart
-				// from a free reference.
-				return(false);
+				{	conex.Close();
+					MessageBox.Show("ERROR al obtener número de proyectos con referencia " + strReferencia.Trim());
+				// A query error counts as a reference in use, so nothing is saved over it.
+				return(true);
 				}
 			return(existe);
 	    }
@@ -87,8 +87,9 @@ namespace ELVARIO
     			conex.Close();
     			}
 			catch(Exception)
-			{	MessageBox.Show("ERROR al obtener número de proyectos con referencia " + strReferencia.Trim());
-			return(false);
+			{	conex.Close();
+				MessageBox.Show("ERROR al obtener número de proyectos con referencia " + strReferencia.Trim());
+			return(true);
 			}
 		return(existe);
     }
@@ -135,6 +136,7 @@ namespace ELVARIO
 			}
 			catch(Exception )
 			{	errorBD=true;
+				conex.Close();
 				LogError.escribirLinea("Error ejecutando \"" +comando.CommandText+"\"");
 			}
 		return(!errorBD);
@@ -158,6 +160,7 @@ namespace ELVARIO
 		}
 		catch(Exception )
 		{	errorBD=true;
+			conex.Close();
 			LogError.escribirLinea("Error ejecutando \"" +comando.CommandText+"\"");
 			MessageBox.Show("Error eliminando tiempos registrados para tarea de proyecto "
 				+ idProyecto.ToString().Trim());
@@ -172,6 +175,7 @@ namespace ELVARIO
 			}
 			catch(Exception )
 			{	errorBD=true;
+				conex.Close();
 				LogError.escribirLinea("Error ejecutando \"" +comando.CommandText+"\"");
 				MessageBox.Show("Error eliminando tareas del proyecto "+ idProyecto.ToString().Trim());
 			}
@@ -186,6 +190,7 @@ namespace ELVARIO
 			}
 			catch(Exception )
 			{	errorBD=true;
+				conex.Close();
 				LogError.escribirLinea("Error ejecutando \"" +comando.CommandText+"\"");
 				MessageBox.Show("Error eliminando proyecto "+ idProyecto.ToString().Trim());
 			}

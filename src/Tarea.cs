@@ -56,13 +56,21 @@ namespace ELVARIO
 	    			if(leer.Read())
 					{	this.idTarea		= leer.GetInt32(0);
 						idProyecto= leer.GetInt32(1);
+						referencia= leer.GetValue(2).ToString();
+						nombre= leer.GetValue(3).ToString();
+						descripcion= leer.GetValue(4).ToString();
+						observaciones= leer.GetValue(5).ToString();
+						estimacionHoras= leer.IsDBNull(6) ? 0 : leer.GetInt32(6);
+						if(!leer.IsDBNull(7)) fechaAlta= leer.GetDateTime(7);
+						estado= leer.GetValue(8).ToString();
 					}
 	    			conex.Close();
 
 
 					}
 				catch(Exception)
-				{	MessageBox.Show("ERROR al obtener la tarea " + idTarea.ToString().Trim() + ".");
+				{	conex.Close();
+					MessageBox.Show("ERROR al obtener la tarea " + idTarea.ToString().Trim() + ".");
 				return(false);
 				}
 		return(true);
@@ -92,8 +100,10 @@ namespace ELVARIO
     			conex.Close();
     			}
 			catch(Exception)
-			{	MessageBox.Show("ERROR al obtener número de tareas con referencia " + strReferencia.Trim());
-			return(false);
+			{	conex.Close();
+				MessageBox.Show("ERROR al obtener número de tareas con referencia " + strReferencia.Trim());
+			// A failed lookup counts as a reference in use, so nothing is saved over it.
+			return(true);
 			}
 		return(existe);
     }
@@ -119,8 +129,9 @@ namespace ELVARIO
     			conex.Close();
     			}
 			catch(Exception)
-			{	MessageBox.Show("ERROR al obtener número de tareas con referencia " + strReferencia.Trim());
-			return(false);
+			{	conex.Close();
+				MessageBox.Show("ERROR al obtener número de tareas con referencia " + strReferencia.Trim());
+			return(true);
 			}
 		return(existe);
     }
@@ -173,6 +184,7 @@ namespace ELVARIO
 			}
 			catch(Exception )
 			{	errorBD=true;
+				conex.Close();
 				LogError.escribirLinea("Error ejecutando \"" +comando.CommandText+"\"");
 			}
 			return(!errorBD);
@@ -196,6 +208,7 @@ namespace ELVARIO
 		}
 		catch(Exception )
 		{	errorBD=true;
+			conex.Close();
 			LogError.escribirLinea("Error ejecutando \"" +comando.CommandText+"\"");
 			MessageBox.Show("Error eliminando tiempos registrados para tarea "+ idTarea.ToString().Trim());
 		}
@@ -211,6 +224,7 @@ namespace ELVARIO
 			}
 			catch(Exception )
 			{	errorBD=true;
+				conex.Close();
 				LogError.escribirLinea("Error ejecutando \"" +comando.CommandText+"\"");
 				MessageBox.Show("Error eliminando tarea "+ idTarea.ToString().Trim());
 			}

@@ -48,6 +48,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al insertar tiempo para la tarea "+strIdTarea.Trim()+".");
                 LogError.escribirLinea("ERROR: " + strInsertar);
                 return false;
@@ -73,6 +74,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al actualizar tiempo para la tarea "+strIdTarea.Trim()+".");
                 return false;
             }
@@ -96,6 +98,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al actualizar tiempo para la tarea "+strIdTarea.Trim()+".");
                 return false;
             }
@@ -125,6 +128,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 // On failure minutos is forced to 0, so callers that ignore the returned false
                 // read zero.
                 minutos = 0;
@@ -155,6 +159,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al calcular el tiempo total consumido por la tarea "+strIdTarea+".");
                 return false;
             }
@@ -181,6 +186,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al calcular el tiempo consumido por la tarea "+strIdTarea+" en la fecha "+LibFechas.strFechaDDMMAAAA(fechaTarea));
                 return false;
             }
@@ -207,6 +213,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al calcular el tiempo consumido por la tarea "+strIdTarea+" entre las fechas "+LibFechas.strFechaDDMMAAAA(fechaTareaDesde)+" y "+LibFechas.strFechaDDMMAAAA(fechaTareaHasta));
                 return false;
             }
@@ -227,6 +234,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al eliminar los tiempos de la tarea "+strIdTarea.Trim()+".");
                 return false;
             }
@@ -247,6 +255,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al eliminar el tiempo de la tarea "+strIdTarea.Trim()+" en la fecha "+LibFechas.strFechaDDMMAAAA(fechaTarea));
                 return false;
             }
@@ -269,6 +278,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al verificar existencia de registros de tiempo para la tarea "+strIdTarea+".");
                 return false;
             }
@@ -298,6 +308,7 @@ namespace ELVARIO
             }
             catch(Exception)
             {
+                con.Close();
                 MessageBox.Show("ERROR al verificar existencia de registro de tiempo hoy para la tarea "+strIdTarea+".");
                 return false;
             }

@@ -53,7 +53,7 @@ namespace ELVARIO.Tests
 			File.Delete(Base);
 			Assert.True(Global.erroresConfiguracion(ref mensaje));
 			Assert.Contains("No se encuentra fichero de base de datos", mensaje);
-			Assert.False(Tarea.dbExisteReferenciaTarea("T1"));
+			Assert.True(Tarea.dbExisteReferenciaTarea("T1"));
 			Assert.False(File.Exists(Base));
 			Assert.Equal(new[] { "" }, Vistos);
 
@@ -78,6 +78,11 @@ namespace ELVARIO.Tests
 			Assert.Equal("/l/\" ; \"x", Global.PATHLOG);
 			Assert.Equal("/d/", Global.PATHDATABASE);
 			Assert.Empty(Vistos);
+
+			// The file is let go once read, and the database account is read from it.
+			File.WriteAllText(carpeta + "elvario.cfg", "PATHHOME = \"/h/\";\nPATHLOG = \"/l/\";\nPATHDATABASE = \"/d/\";\nPATHBACKUPS = \"/b/\";\nDBUSUARIO = \"u\";\nDBCLAVE = \"c\";\n");
+			Global.cargarConfiguracion();
+			Assert.Equal(new[] { "u", "c" }, new[] { Global.dbUsuario, Global.dbClave });
 
 			// One key missing gives the defaults for all four.
 			Global.PATHCONFIG = carpeta + "b/";

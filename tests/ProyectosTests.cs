@@ -64,6 +64,15 @@ namespace ELVARIO.Tests
 			Assert.Equal("abierto", Sql("SELECT estado FROM PROYECTO WHERE referencia='P2'"));
 			Assert.Equal(DateTime.Today, Sql("SELECT fechaAlta FROM PROYECTO WHERE referencia='P2'"));
 			Assert.Contains("P2", Referencias(f));
+
+			// Under a filter that leaves the new project out, the list stays empty; the state chosen is saved.
+			Campo<ComboBox>(f, "cbFiltro").SelectedIndex = 2;
+			Responder(Escribir("buttonGuardar", "tbReferencia", "P3", "tbNombre", "Abierto"));
+			Pulsar(f, "buttonNuevoProyecto_Click");
+			Assert.Empty(Referencias(f));
+			Responder(Escribir("buttonGuardar", "tbReferencia", "P4", "tbNombre", "Cerrado", "cbEstado", "finalizado"));
+			Pulsar(f, "buttonNuevoProyecto_Click");
+			Assert.Equal(new[] { "P4" }, Referencias(f));
 		});
 
 		[Fact]
@@ -75,10 +84,17 @@ namespace ELVARIO.Tests
 			TextBox nombre = Campo<TextBox>(f, "tbNombre");
 			string referencia = Campo<TextBox>(f, "tbReferencia").Text;
 
+			// Cancelar puts back the edited fields, in the form and in the list.
+			string original = nombre.Text;
 			Pulsar(f, "buttonEditar_Click");
 			Assert.False(nombre.ReadOnly);
+			nombre.Text = "Sin guardar";
+			nombre.DataBindings["Text"].WriteValue(); // as leaving the field does
+			Campo<ComboBox>(f, "cbEstado").Text = "finalizado";
 			Pulsar(f, "buttonEliminar_Click");
 			Assert.True(nombre.ReadOnly);
+			Assert.Equal(new[] { original, "abierto" }, new[] { nombre.Text, Campo<ComboBox>(f, "cbEstado").Text });
+			Assert.Equal(original, Campo<DataSetProyectos>(f, "dataSetProyectos").PROYECTO.Rows[Campo<DataGrid>(f, "dataGridProyectos").CurrentRowIndex]["nombre"]);
 			Assert.Equal(2, Numero("SELECT COUNT(*) FROM PROYECTO"));
 
 			// Another project's reference is refused; its own is kept.
@@ -117,6 +133,13 @@ namespace ELVARIO.Tests
 			Assert.Equal(0, Numero("SELECT (SELECT COUNT(*) FROM PROYECTO) + (SELECT COUNT(*) FROM TAREA) + (SELECT COUNT(*) FROM TIEMPO)"));
 			Assert.Empty(Referencias(f));
 			Assert.Equal("", Campo<TextBox>(f, "tbReferencia").Text);
+
+			// A later question closed from its title bar does not take the earlier Sí.
+			Proyecto("P2", "abierto", Hoy);
+			Campo<ComboBox>(f, "cbFiltro").SelectedIndex = 0;
+			Responder(g => g.Close());
+			Pulsar(f, "buttonEliminar_Click");
+			Assert.Equal(1, Numero("SELECT COUNT(*) FROM PROYECTO"));
 		});
 
 		[Fact]
@@ -185,6 +208,11 @@ namespace ELVARIO.Tests
 			Assert.Equal(new object[] { 1L, 3L, DateTime.Today, "abierta" }, new[] { Sql("SELECT idProyecto FROM TAREA"), Sql("SELECT estimacionHoras FROM TAREA"),
 				Sql("SELECT fechaAlta FROM TAREA"), Sql("SELECT estado FROM TAREA") });
 			Assert.Single(Campo<DataSetTareasProyecto>(f, "dataSetTareasProyecto").TAREA.Rows);
+
+			// The state chosen is saved.
+			Responder(Escribir("buttonGuardar", "tbReferenciaTarea", "T2", "tbNombreTarea", "Dos", "tbEstimacionHorasTarea", "1", "cbEstadoTarea", "finalizada"));
+			Pulsar(f, "buttonNuevaTarea_Click");
+			Assert.Equal("finalizada", Sql("SELECT estado FROM TAREA WHERE referencia='T2'"));
 		});
 	}
 }

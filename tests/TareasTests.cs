@@ -52,11 +52,18 @@ namespace ELVARIO.Tests
 			TextBox nombre = Campo<TextBox>(f, "tbNombreTarea");
 			grid.CurrentRowIndex = 1;
 
+			// Cancelar puts back every edited field, the date and state too, in the form and in the list.
+			DateTimePicker fecha = Campo<DateTimePicker>(f, "dtpFechaAltaTarea");
+			ComboBox estado = Campo<ComboBox>(f, "cbEstadoTarea");
 			Pulsar(f, "buttonEditar_Click");
 			nombre.SelectAll();
 			nombre.SelectedText = "Tecleado";
+			fecha.Value = new DateTime(2020, 1, 1);
+			fecha.DataBindings["Text"].WriteValue(); // as leaving the field does
+			estado.Text = "finalizada";
 			Pulsar(f, "buttonEliminar_Click");
-			Assert.Equal(new object[] { "Tarea T1", true }, new object[] { nombre.Text, nombre.ReadOnly });
+			Assert.Equal(new object[] { "Tarea T1", true, DateTime.Today, "abierta" }, new object[] { nombre.Text, nombre.ReadOnly, fecha.Value.Date, estado.Text });
+			Assert.Equal(DateTime.Today, Campo<DataSetTareas>(f, "dataSetTareas").TAREA.Rows[1]["fechaAlta"]);
 
 			// The estimate takes digits only.
 			Pulsar(f, "buttonEditar_Click");
@@ -68,6 +75,13 @@ namespace ELVARIO.Tests
 			Pulsar(f, "buttonEditar_Click");
 			Assert.True(nombre.ReadOnly);
 			Assert.Equal(new object[] { "Cambiada", 7L, 1L }, new[] { Sql("SELECT nombre FROM TAREA WHERE idTarea=1"), Sql("SELECT estimacionHoras FROM TAREA WHERE idTarea=1"), Sql("SELECT idProyecto FROM TAREA WHERE idTarea=1") });
+
+			// A task loaded from the database saves back as it was.
+			var tarea = new Tarea();
+			tarea.dbObtenerTarea(1);
+			tarea.dbActualizarTarea(1);
+			Assert.Equal(new object[] { "T1", "Cambiada", 7L, DateTime.Today, "abierta" }, new[] { Sql("SELECT referencia FROM TAREA WHERE idTarea=1"),
+				Sql("SELECT nombre FROM TAREA WHERE idTarea=1"), Sql("SELECT estimacionHoras FROM TAREA WHERE idTarea=1"), Sql("SELECT fechaAlta FROM TAREA WHERE idTarea=1"), Sql("SELECT estado FROM TAREA WHERE idTarea=1") });
 
 			// The reloaded list keeps the saved task, and still follows the rows.
 			Assert.Equal("T1", Campo<TextBox>(f, "tbReferenciaTarea").Text);
