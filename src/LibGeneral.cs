@@ -49,8 +49,8 @@ namespace ELVARIO
 		}
 
 		/// <summary>
-		/// Returns 1 for Yes, 0 for No and 2 for any other result, including closing the window.
-		/// The dialog is disposed before the result is mapped.
+		/// Returns 1 for Yes and 0 for No; closing the window leaves the No that each dialog starts
+		/// with. The dialog is disposed before the result is mapped.
 		/// </summary>
 		public static int dialogoMensajeSiNo(IWin32Window ventanaPadre,string mensaje,string titulo,string  strAceptar,string strCancelar)
 		{
