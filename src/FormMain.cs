@@ -410,9 +410,7 @@ namespace ELVARIO
 
 		public bool cronometrandoTarea(int idTarea)
 		{
-			bool b;
-			b=(cronometroActivo &&(idTareaCronometrada==idTarea));
-			return b;
+			return (cronometroActivo &&(idTareaCronometrada==idTarea));
 		}
 
 		/// <summary>
@@ -447,14 +445,14 @@ namespace ELVARIO
 			if(nMinutosTarea % Global.MINUTOSACTUALIZARTIEMPO == 0)
 			{
 				// comprobación de cambio de fecha al actualizar tiempo
-				DateTime fhor_tmp0 = DateTime.Now;
+				DateTime ahora = DateTime.Now;
 				// Start of the save interval that just ended. If it falls on an earlier date, the
 				// interval crossed midnight. For example, with an interval of 15 and now at 00:05,
 				// the interval began at 23:50 the day before.
-				DateTime fhor_tmp1 = fhor_tmp0.AddMinutes(-Convert.ToDouble(Global.MINUTOSACTUALIZARTIEMPO));
+				DateTime inicioIntervalo = ahora.AddMinutes(-Global.MINUTOSACTUALIZARTIEMPO);
 
 				// comprobación de cambio de fecha al actualizar tiempo
-				if(fhor_tmp0.Date > fhor_tmp1.Date)
+				if(ahora.Date > inicioIntervalo.Date)
 				{
 					// mantener actualizado statusBarPanelFecha con cambio de día
 					statusBarPanelFecha.Text=LibFechas.strFechaDDMMAAAA(System.DateTime.Now);
@@ -463,11 +461,10 @@ namespace ELVARIO
 					try
 					{
 						// actualización correspondiente a la fecha anterior
-						int nMinutosPasado= fhor_tmp0.Hour*60+fhor_tmp0.Minute;
+						int nMinutosPasado= ahora.Hour*60+ahora.Minute;
 						// Minutes since midnight are split off. In the 00:05 example, 5 minutes go
 						// to today and the running total minus 5 goes to the previous date.
-						int nMinutosResto = Global.MINUTOSACTUALIZARTIEMPO-nMinutosPasado;
-						Tiempo.dbActualizarTiempoTarea(idTareaCronometrada.ToString().Trim(),fhor_tmp1,nMinutosAcumuladoHoyTarea-nMinutosPasado);
+						Tiempo.dbActualizarTiempoTarea(idTareaCronometrada.ToString().Trim(),inicioIntervalo,nMinutosAcumuladoHoyTarea-nMinutosPasado);
 
 						// solución-apaño: mantenimiento del cronómetro pulsando Detener+Reanudar
 						int idTareaCronometrada_tmp=idTareaCronometrada;
@@ -484,19 +481,19 @@ namespace ELVARIO
 						// actualización correspondiente a la fecha actual
 						// The minutes since midnight join today's running total, so the next save keeps them.
 						nMinutosAcumuladoHoyTarea+=nMinutosPasado;
-						Tiempo.dbActualizarTiempoTarea(idTareaCronometrada.ToString().Trim(),fhor_tmp0,nMinutosAcumuladoHoyTarea);
+						Tiempo.dbActualizarTiempoTarea(idTareaCronometrada.ToString().Trim(),ahora,nMinutosAcumuladoHoyTarea);
 					}
 					catch(Exception)
 					{
 						// Any failure here is only logged. If it happens after the timer was
 						// stopped, the stopwatch stays stopped.
-						LogError.escribirLinea("Error registrando tiempo con cambio de fecha (de "+fhor_tmp1.ToLongDateString()+" a "+fhor_tmp0.ToLongDateString()+")");
+						LogError.escribirLinea("Error registrando tiempo con cambio de fecha (de "+inicioIntervalo.ToLongDateString()+" a "+ahora.ToLongDateString()+")");
 					}
 				}
 				else // no hay cambio de fecha
 				{
 					// Passes the day's running total, not the minutes since the last save.
-					Tiempo.dbActualizarTiempoTarea(idTareaCronometrada.ToString().Trim(),fhor_tmp0,nMinutosAcumuladoHoyTarea);
+					Tiempo.dbActualizarTiempoTarea(idTareaCronometrada.ToString().Trim(),ahora,nMinutosAcumuladoHoyTarea);
 				}
 			}
 		}
@@ -507,7 +504,7 @@ namespace ELVARIO
 		/// </summary>
 		public void activarCronometro(int idTarea, string strDetalleTarea)
 		{
-			bool b;
+			bool existe;
 			// Si ya había otra tarea cronometrá pararlo y actualizar tiempo acumulado
 			if(cronometroActivo && (idTareaCronometrada != idTarea) && idTareaCronometrada !=0)
 			{
@@ -525,11 +522,11 @@ namespace ELVARIO
 			{
 				// Crear registro de tiempo para hoy e iniciar cronómetro
 				nMinutosTarea=0;
-				b=false;
+				existe=false;
 				// Today's record is created at 0 or its total is loaded, so repeated starts on the
 				// same day keep adding to one figure.
-				Tiempo.dbExisteTiempoTarea(idTarea.ToString().Trim(),DateTime.Now, ref b);
-				if(!b)
+				Tiempo.dbExisteTiempoTarea(idTarea.ToString().Trim(),DateTime.Now, ref existe);
+				if(!existe)
 				{
 					nMinutosAcumuladoHoyTarea=0;
 					Tiempo.dbInsertarTiempoTarea(idTarea.ToString().Trim(),DateTime.Now, nMinutosAcumuladoHoyTarea);
