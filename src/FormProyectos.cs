@@ -1160,10 +1160,9 @@ namespace ELVARIO
 		{
 			int nProyectos=0; //número de proyectos
 			int nFila = dataGridProyectos.CurrentRowIndex; //fila actualmente seleccionada
-			int res=0;
 
 			//Actualización de dataset
-			res = cargarDataSetProyectos(dataSetProyectos); //carga del dataset datos de la tabla PROYECTO de la bd.
+			cargarDataSetProyectos(dataSetProyectos); //carga del dataset datos de la tabla PROYECTO de la bd.
 
 			//Cálculo de fila inicial para posicionar cursor en grid
 			nProyectos = dataSetProyectos.PROYECTO.Count;
@@ -1203,11 +1202,10 @@ namespace ELVARIO
 		{
 			if(tbIdProyecto.Text.Trim() != "")
 			{
-				int nTiempoProyectoRest = 0; //horas estimadas de tareas del proyecto, según estimación inicial.
+				int nHorasEstimadas = 0; //horas estimadas de tareas del proyecto, según estimación inicial.
 				int nTiempoProyectoCons = 0; //minutos consumidos de tareas del proyecto.
-				int nTiempoTarea=0;          //minutos consumidos de la tarea actual del proyecto.
 				int nEstimacion=0;           //minutos restantes estimados del proyecto.
-				int res=cargarDataSetTareasProyecto(dataSetTareasProyecto);
+				cargarDataSetTareasProyecto(dataSetTareasProyecto);
 				dataGridProyectos.Select(dataGridProyectos.CurrentRowIndex);
 				if(dataGridTareas.CanFocus) dataGridTareas.Focus();
 				dataGridProyectos.Focus();
@@ -1225,7 +1223,7 @@ namespace ELVARIO
 					} 
 					if(! Convert.IsDBNull(dataGridTareas[i,2])) //si no está vacío el valor de horas estimadas en el datagrid.
 					{
-						nTiempoProyectoRest+=Int32.Parse(dataGridTareas[i,2].ToString().Trim());
+						nHorasEstimadas+=Int32.Parse(dataGridTareas[i,2].ToString().Trim());
 					}
 				}
 				tbTiempoConsumido.Text = LibString.strHhMm(nTiempoProyectoCons);
@@ -1233,7 +1231,7 @@ namespace ELVARIO
 				// Estimates are in hours and consumption in minutes, so the estimate is converted
 				// to minutes before subtracting. Example: 10 h estimated and 450 min consumed
 				// gives 600 - 450 = 150 minutes remaining.
-				nEstimacion = nTiempoProyectoRest*60 - nTiempoProyectoCons; 
+				nEstimacion = nHorasEstimadas*60 - nTiempoProyectoCons; 
 				
 				//Mostrado del valor de minutos restantes
 				if(nEstimacion < 0) //si se ha superado la estimación
