@@ -1282,9 +1282,8 @@ namespace ELVARIO
 
             int nRegistrosDespues = 0;
             int nFilaAnterior = dataGridTareas.CurrentRowIndex;
-            int nRetorno = 0;
 
-            nRetorno = cargarDataSetTareas(dataSetTareas);
+            cargarDataSetTareas(dataSetTareas);
 
             nRegistrosDespues = dataSetTareas.TAREA.Count;
 
@@ -1319,12 +1318,11 @@ namespace ELVARIO
         public void actualizarDatagridTiempos() {
             int nMinutosEstimados=0;
             int nMinutosConsumidos=0;
-            int nRetorno = 0;
             int nRegs;
 
             if (tbIdTarea.Text.Trim()!="") {
 
-                nRetorno = cargarDataSetTiempos(dataSetTiempos);
+                cargarDataSetTiempos(dataSetTiempos);
                 dataGridTareas.Select(dataGridTareas.CurrentRowIndex);
 
                 if (dataGridTiempos.CanFocus) dataGridTiempos.Focus();
@@ -1380,8 +1378,8 @@ namespace ELVARIO
                         LibGeneral.dialogoAviso(this,"No se puede eliminar la tarea que está siendo cronometrada en este momento.","Atención");
 
                     else {
-                        String strMensaje = "Tarea #" + tbIdTarea.Text.Trim() + (char)13 + (char)10 + 
-                                            " (Ref." + tbReferenciaTarea.Text.Trim() + ")." + (char)13 + (char)10 +
+                        String strMensaje = "Tarea #" + tbIdTarea.Text.Trim() + "\r\n" + 
+                                            " (Ref." + tbReferenciaTarea.Text.Trim() + ")." + "\r\n" +
                                             "¿Eliminar esta tarea y todos sus tiempos registrados?";
                         int nResultado;
 
@@ -1522,7 +1520,7 @@ namespace ELVARIO
 						tarea.setDescripcion(tbDescripcionTarea.Text.Trim());
 						tarea.setObservaciones(tbObservacionesTarea.Text.Trim());
 						tarea.setEstimacionHoras(Int32.Parse(tbEstimacionHorasTarea.Text.Trim()));
-						tarea.setFechaAlta(Convert.ToDateTime(dtpFechaAltaTarea.Value));
+						tarea.setFechaAlta(dtpFechaAltaTarea.Value);
 						tarea.setEstado(cbEstadoTarea.Text.Trim());
 						// The project id is read from the hidden label bound to TAREA.pIdProyecto,
 						// so it must keep its binding.
@@ -1549,7 +1547,7 @@ namespace ELVARIO
 		private bool tareaModificada() {
 			// Se obtiene la información de la fila seleccionada en el grid
 			int indiceFilaActual = dataGridTareas.CurrentRowIndex;
-			string strReferenciaTarea = dataGridTareas[indiceFilaActual,3].ToString().Trim();
+			string strFechaAltaTarea = dataGridTareas[indiceFilaActual,3].ToString().Trim();
 			string strEstadoTarea = dataGridTareas[indiceFilaActual,5].ToString().Trim();
 
 			// Text boxes are tracked through Modified. The date and state are compared against
@@ -1559,16 +1557,11 @@ namespace ELVARIO
 				   tbDescripcionTarea.Modified||
 				   tbObservacionesTarea.Modified||
 				   tbEstimacionHorasTarea.Modified||
-				   (!LibFechas.fechasIguales(dtpFechaAlta.Value.ToShortDateString().Trim(),strReferenciaTarea))||
+				   (!LibFechas.fechasIguales(dtpFechaAlta.Value.ToShortDateString().Trim(),strFechaAltaTarea))||
 				   (!cbEstado.Text.Trim().Equals(strEstadoTarea));
 		} //tareaModificada
 
 		private void restaurarFormTarea() {
-			// Se obtiene la información de la fila seleccionada en el grid
-			int indiceFilaActual = dataGridTareas.CurrentRowIndex;
-			string strReferenciaTarea = dataGridTareas[indiceFilaActual,3].ToString().Trim();
-			string strEstadoTarea = dataGridTareas[indiceFilaActual,5].ToString().Trim();
-
 			// Se restauran todos los campos que se hubieran podido cambiar
 			tbReferenciaTarea.Undo();
 			tbNombreTarea.Undo();
