@@ -221,7 +221,7 @@ namespace ELVARIO
 			saveFileDialogInformeCSV.InitialDirectory = Global.PATHLOG;
 			saveFileDialogInformeCSV.DefaultExt = "csv";
 			saveFileDialogInformeCSV.FileName = sInicio + "-" + sFin + ".csv";
-			if( saveFileDialogInformeCSV.ShowDialog().ToString().Trim().Equals("OK"))
+			if( saveFileDialogInformeCSV.ShowDialog() == DialogResult.OK)
 			{
 				//Proceso de obtención de los datos a volcar
 				String cadenaInsercion = ""; //Usada para cada campo leído
@@ -245,7 +245,7 @@ namespace ELVARIO
 					StreamWriter flujoSalida;
 					// Any other text in the combo box, including "Por defecto" or typed text,
 					// falls to the default branch and uses Encoding.Default.
-					switch (cbCodificacion.Text.ToString().Trim())
+					switch (cbCodificacion.Text.Trim())
 					{
 						case "ASCII" :
 							 flujoSalida = new StreamWriter(_fs, System.Text.Encoding.ASCII, 512);
@@ -283,7 +283,7 @@ namespace ELVARIO
 						while (lectorTareas.Read())
 						{	
 							//Obtenemos fecha
-							cadenaInsercion = ((DateTime)lectorTareas.GetDateTime(0)).ToShortDateString().Trim();
+							cadenaInsercion = lectorTareas.GetDateTime(0).ToShortDateString().Trim();
 							// A field holding a comma, semicolon or double quote is wrapped in
 							// quotes so it stays one CSV column. The date gets no quote doubling;
 							// the other four columns are doubled first.
@@ -305,12 +305,12 @@ namespace ELVARIO
 							// and the remainder gives minutes: 135 becomes 2h 15m. A non-numeric
 							// or null value makes int.Parse throw, which ends the export at the
 							// inner catch.
-							int  minutoRQestadoTarea = int.Parse(cadenaInsercion) / 60;
-							int  segundoRQestadoTarea = int.Parse(cadenaInsercion) % 60;
+							int  horasEmpleadas = int.Parse(cadenaInsercion) / 60;
+							int  minutosEmpleados = int.Parse(cadenaInsercion) % 60;
 						
 
 							// Montamos el tiempo empleado en horas y minutos
-							buffer += minutoRQestadoTarea + "h " + segundoRQestadoTarea + "m;" + cadenaInsercion + ";";
+							buffer += horasEmpleadas + "h " + minutosEmpleados + "m;" + cadenaInsercion + ";";
 							cadenaInsercion = "";
 
 							//Escribimos la linea al fichero
