@@ -131,7 +131,7 @@ namespace ELVARIO
 			comando.Parameters.Add("estado", OleDbType.VarWChar).Value= txEstado;
 			try
 			{	conex.Open	();
-				int resul=comando.ExecuteNonQuery();
+				comando.ExecuteNonQuery();
 				conex.Close	();
 			}
 			catch(Exception )
@@ -169,7 +169,7 @@ namespace ELVARIO
 		{	comando.CommandText= "DELETE FROM TAREA WHERE idProyecto=" + idProyecto.ToString().Trim();
 			try
 			{	conex.Open	();
-				int resul=comando.ExecuteNonQuery();
+				comando.ExecuteNonQuery();
 				conex.Close	();
 				LogError.escribirLinea("Eliminadas tareas del proyecto "+ idProyecto.ToString().Trim());
 			}
@@ -184,7 +184,7 @@ namespace ELVARIO
 		{	comando.CommandText="DELETE FROM PROYECTO WHERE idProyecto=" + idProyecto.ToString().Trim();
 			try
 			{	conex.Open	();
-				int resul=comando.ExecuteNonQuery();
+				comando.ExecuteNonQuery();
 				conex.Close	();
 				LogError.escribirLinea("Eliminado proyecto " + idProyecto.ToString().Trim());
 			}

@@ -179,7 +179,7 @@ namespace ELVARIO
 			comando.Parameters.Add("estado", OleDbType.VarWChar).Value= txEstado;
 			try
 			{	conex.Open	();
-				int resul=comando.ExecuteNonQuery();
+				comando.ExecuteNonQuery();
 				conex.Close	();
 			}
 			catch(Exception )
@@ -218,7 +218,7 @@ namespace ELVARIO
 			
 			try
 			{	conex.Open	();
-				int resul=comando.ExecuteNonQuery();
+				comando.ExecuteNonQuery();
 				conex.Close	();
 				LogError.escribirLinea("Eliminada tarea "+ idTarea.ToString().Trim());
 			}
