@@ -43,10 +43,10 @@ namespace ELVARIO
 			InitializeComponent();
 
 			// Obtenemos el tiempo consumido en la fecha actual
-			int minutosTarea=0;
+			int minutosDia=0;
 			DateTime fechaHoy = DateTime.Today;
-			Tiempo.dbObtenerTiempoFecha(fechaHoy,ref minutosTarea);
-			string strTiempo = Tiempo.strTiempoHorasMinutos(minutosTarea);
+			Tiempo.dbObtenerTiempoFecha(fechaHoy,ref minutosDia);
+			string strTiempo = Tiempo.strTiempoHorasMinutos(minutosDia);
 
 			// Mostramos el tiempo consumido en la fecha actual en el caption
 			string strFechaSeleccionada = fechaHoy.ToShortDateString().Trim();
@@ -351,12 +351,12 @@ namespace ELVARIO
 
 		private void monthCalendarActividades_DateSelected(object sender, System.Windows.Forms.DateRangeEventArgs e)
 		{
-			int minutosTarea=0;
+			int minutosDia=0;
 			// MaxSelectionCount is 1, so Start is the only selected day.
 			DateTime fechaSeleccionada = e.Start;
 			// The caption total comes from its own query, not from summing the grid rows.
-			Tiempo.dbObtenerTiempoFecha(fechaSeleccionada,ref minutosTarea);
-			string strTiempo = Tiempo.strTiempoHorasMinutos(minutosTarea);
+			Tiempo.dbObtenerTiempoFecha(fechaSeleccionada,ref minutosDia);
+			string strTiempo = Tiempo.strTiempoHorasMinutos(minutosDia);
 			string strFechaSeleccionada = fechaSeleccionada.ToShortDateString().Trim();
 			this.dataGridActividades.CaptionText = "Registro de tiempos consumidos ("+strFechaSeleccionada+" - Tiempo registrado: "+ strTiempo+")";
 

@@ -336,7 +336,7 @@ namespace ELVARIO
 			if(datosValidados = !erroresFormulario())
 			{
 				string strReferencia, strNombre, strDescripcion, strObservaciones, strEstado;
-				DateTime dtpFecha;
+				DateTime fechaAlta;
                 OleDbConnection oleDbConn;
 				OleDbCommand command;
 				
@@ -346,7 +346,7 @@ namespace ELVARIO
 				strObservaciones= tbObservaciones.Text;
 				strEstado = cbEstado.Text;
 				// Only the date part is kept, so the stored time is always midnight.
-				dtpFecha = dtpFechaAlta.Value.Date;
+				fechaAlta = dtpFechaAlta.Value.Date;
 
 				string sqlCommand = ("INSERT INTO PROYECTO (referencia, nombre, descripcion, observaciones, fechaAlta, estado)"
 						       +" VALUES (?, ?, ?, ?, ?, ?)");
@@ -359,7 +359,7 @@ namespace ELVARIO
 				command.Parameters.AddWithValue("observaciones", valorParametro(strObservaciones));
 				// OLE DB binds parameters by position, not name, so the Add order must match the ?
 				// placeholders in the INSERT.
-				command.Parameters.Add("fechaAlta", OleDbType.Date).Value = dtpFecha;
+				command.Parameters.Add("fechaAlta", OleDbType.Date).Value = fechaAlta;
 				command.Parameters.AddWithValue("estado", valorParametro(strEstado));
 
 				try
