@@ -163,7 +163,7 @@ namespace ELVARIO
 
 			// Cargar fichero revisión
 			if( leerFichero(ref contRevision, PATHHOME+"elvario.txt"))
-				strCabecera=contRevision.ToString();
+				strCabecera=contRevision;
 			else
 				strCabecera=	"Dalvaria Project Time Recording and Evaluation System\n" 
 					+"DalvaRia (http://www.dalvaria.com))\n\n";
