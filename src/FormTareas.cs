@@ -1379,7 +1379,7 @@ namespace ELVARIO
 
                     else {
                         String strMensaje = "Tarea #" + tbIdTarea.Text.Trim() + "\r\n" + 
-                                            " (Ref." + tbReferenciaTarea.Text.Trim() + ")." + "\r\n" +
+                                            " (Ref." + tbReferenciaTarea.Text.Trim() + ").\r\n" +
                                             "¿Eliminar esta tarea y todos sus tiempos registrados?";
                         int nResultado;
 
