@@ -22,12 +22,17 @@ namespace ELVARIO.Tests
 	{
 		public static readonly string Carpeta = Path.Combine(Path.GetTempPath(), "elvario-" + Guid.NewGuid().ToString("N")) + "/";
 		public static string Base => Carpeta + "data/elvario.mdb";
-		public static readonly string Hoy = DateTime.Today.ToString("yyyy-MM-dd 00:00:00");
+		public static string Hoy => DateTime.Today.ToString("yyyy-MM-dd 00:00:00");
 		private static readonly BlockingCollection<Action> cola = new BlockingCollection<Action>();
 			private const BindingFlags Todo = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
 		static Entorno()
 		{
+			// The tests count the stopwatch's minutes without the clock moving, and a save within
+			// MINUTOSACTUALIZARTIEMPO minutes after midnight splits the day: a run waits out the
+			// minute before midnight and that interval after it.
+			TimeSpan hora = DateTime.Now.AddMinutes(1).TimeOfDay, margen = TimeSpan.FromMinutes(Global.MINUTOSACTUALIZARTIEMPO + 2);
+			if (hora < margen) Thread.Sleep(margen - hora);
 			Directory.CreateDirectory(Carpeta + "log");
 			Directory.CreateDirectory(Carpeta + "data");
 			File.WriteAllText(Carpeta + "elvario.cfg", "PATHHOME = \"" + Carpeta + "\";\nPATHLOG = \"" + Carpeta + "log/\";\n"
